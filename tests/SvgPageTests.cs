@@ -32,6 +32,10 @@ namespace JalvoRia.Svg.Tests
             Assert.Equal("", ((XmlElement)svg.ChildNodes[3]).GetAttribute("clip-path"));
             Assert.Equal("a < b & c", svg.ChildNodes[3].InnerText);
 
+            page.Close();
+            Assert.Equal(document, page.GetPage(true));
+            page.GetBytes();
+            Assert.Equal(document, page.GetPage(true));
         }
 
         [Fact]
