@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Drawing;
@@ -85,7 +86,7 @@ namespace JalvoRia.Svg
         public SvgPage(SvgDefs defs,float version)
         {
             memoryStream = new MemoryStream();
-            writer = new StreamWriter(memoryStream, System.Text.Encoding.Default);
+            writer = new StreamWriter(memoryStream, utf8wobomEncoding);
             svgGraphics = new SvgGraphics(writer, defs);
             sheetName = "";
             paperSize = new SizeF(0, 0);
@@ -156,7 +157,7 @@ namespace JalvoRia.Svg
             {
                 // Flush first so the stored text includes everything written so far.
                 writer.Flush();
-                data = Encoding.Default.GetString(this.memoryStream.ToArray());
+                data = Encoding.UTF8.GetString(this.memoryStream.ToArray());
                 isFlush = true;
             }
         }
@@ -248,7 +249,7 @@ namespace JalvoRia.Svg
             if (memoryStream == null) return;
 
             writer.Flush();
-            data = Encoding.Default.GetString(this.memoryStream.ToArray());
+            data = Encoding.UTF8.GetString(this.memoryStream.ToArray());
             isFlush = true;
         }
 
@@ -262,7 +263,7 @@ namespace JalvoRia.Svg
                 return null;
 
             writer.Flush();
-            data = Encoding.Default.GetString(this.memoryStream.ToArray());
+            data = Encoding.UTF8.GetString(this.memoryStream.ToArray());
             isFlush = true;
 
             // This returns only the drawn content and never includes the svg wrapper or the shared
@@ -294,7 +295,7 @@ namespace JalvoRia.Svg
             // For a 595 by 842 page this gives width="595pt", height="842pt" and viewBox="0 0 595
             // 842".
             if (isSvg)
-                return string.Format("<svg width=\"{0}pt\" height=\"{1}pt\" viewBox=\"0 0 {0} {1}\" " +
+                return string.Format(CultureInfo.InvariantCulture, "<svg width=\"{0}pt\" height=\"{1}pt\" viewBox=\"0 0 {0} {1}\" " +
               "style=\"overflow: scroll\" version=" +
               "\"{2}\" xmlns=\"http://www.w3.org/2000/svg\" xmlns:xlink=\"http://www.w3.org/1999/xlink\">\r\n{3}{4}\r\n</svg>",
                  this.paperSize.Width, this.paperSize.Height, version, svgDefs.ToString(clipStartOffset,clipNextOffset),data);

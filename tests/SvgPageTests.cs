@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using Xunit;
@@ -102,8 +103,19 @@ namespace JalvoRia.Svg.Tests
             page.Version = 2;
 
             Assert.Equal("", page.SheetName);
-            Assert.StartsWith("<svg width=\"210.5pt\" height=\"297pt\" viewBox=\"0 0 210.5 297\" " +
-                "style=\"overflow: scroll\" version=\"2\"", page.GetPage(true));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Assert.StartsWith("<svg width=\"210.5pt\" height=\"297pt\" viewBox=\"0 0 210.5 297\" " +
+                    "style=\"overflow: scroll\" version=\"2\"", page.GetPage(true));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
