@@ -283,14 +283,9 @@ namespace JalvoRia.Svg
         {
             if (memoryStream == null) return "";
             // 如果已经 Flush() 过了就不再 flush，直接用 data（isSvg 时仍然加上 svg 外层）
-            if (!isFlush)
-            {
-                // StreamWriter buffers its output, so it must be flushed before the stream is read or
-                // the latest drawing is missing.
-                writer.Flush();
-                data = Encoding.UTF8.GetString(this.memoryStream.ToArray());
-                isFlush = true;
-            }
+            // StreamWriter buffers its output, so it must be flushed before the stream is read or
+            // the latest drawing is missing.
+            if (!isFlush) Flush();
             // The viewBox repeats the paper width and height, so one user unit equals one point.
             // For a 595 by 842 page this gives width="595pt", height="842pt" and viewBox="0 0 595
             // 842".
