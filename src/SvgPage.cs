@@ -62,7 +62,7 @@ namespace JalvoRia.Svg
         /// <summary>
         /// Used by the constructors that take no version argument.
         /// </summary>
-        private float version = (float)1.1;
+        private float version = 1.1f;
         private bool disposed;
         private string data = "";
         /// <summary>
